@@ -33,6 +33,26 @@ public class GameTests
 
     static GameObject TileAt(float x, float y) => Tagged("TileBuilder").Single(tile => At(tile) == (x, y));
 
+    /// <summary>Leaves one zombie, made from prefab 0 (minion) or 1 (tank), at x, y; the others go.</summary>
+    static GameObject Alone(int prefab, float x, float y)
+    {
+        foreach (GameObject other in Tagged("Zombie"))
+            Object.Destroy(other);
+        GameObject zombieParent = Program.waves.zombieParent;
+        GameObject zombie = Object.Instantiate(zombieParent.GetComponent<SpawnBehaviour>().zombieSpawn[prefab], zombieParent.transform);
+        zombie.transform.position = new Vector3(x, y, -0.1f);
+        return zombie;
+    }
+
+    /// <summary>Units a second over the next 0.2 s.</summary>
+    static float Speed(GameObject zombie)
+    {
+        Vector3 before = zombie.transform.position;
+        Type("wait 0.2");
+        Vector3 moved = zombie.transform.position - before;
+        return System.MathF.Sqrt(moved.x * moved.x + moved.y * moved.y) / 0.2f;
+    }
+
     static bool Lit(float x, float y) => TileAt(x, y).transform.GetChild(0).GetComponent<SpriteRenderer>().enabled;
 
     static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
@@ -82,5 +102,77 @@ public class GameTests
         (float x, float y) = At(Tagged("noPlace")[0]);
         Type("cursor", Mouse(2.25f, 0.5f), "press", "release", "wall", Mouse(x, y), "press", "release");
         Assert.Single(Tagged("building"));
+    }
+
+    [Fact]
+    public void WavesComeFromTheEdgesAndGrowEachRound()
+    {
+        Play("start");
+        Assert.All(Tagged("Zombie"), zombie =>
+        {
+            int x = (int)System.MathF.Round(zombie.transform.position.x), y = (int)System.MathF.Round(zombie.transform.position.y);
+            Assert.True((y is 7 or 8 or -8 or -7) && x >= -10 && x <= 9 || (x is -10 or 10) && y >= -6 && y <= 5, $"({x}, {y})");
+        });
+        foreach (GameObject zombie in Tagged("Zombie"))
+            zombie.GetComponent<zombieHealth>().takeDamage(20);
+        Assert.Contains("round=2 zombies=0", Type("wait 4.9"));
+        Assert.Contains("round=2 zombies=10", Type("wait 0.2"));
+    }
+
+    [Theory]
+    [InlineData(0, 3f, 1.5f, 0.65f, 0.7f)] // a minion stops while it touches the wall at the centre
+    [InlineData(1, 10f, 0.75f, 7.72f, 7.75f)] // a tank stops on the first trigger, the grid's edge tile
+    public void ZombieWalksTowardTheCentreAtItsSpeedAndStops(int prefab, float x, float speed, float stopsFrom, float stopsTo)
+    {
+        Play("start", "wall", Mouse(0.25f, 0), "press", "release");
+        GameObject zombie = Alone(prefab, x, 0);
+        Type("wait 0.5");
+        Assert.Equal(speed, Speed(zombie), 2);
+        Type("wait 3.5");
+        Assert.Equal(0, Speed(zombie));
+        Assert.InRange(zombie.transform.position.x, stopsFrom, stopsTo);
+    }
+
+    [Fact]
+    public void MinionHitsTheBuildingItTouchesEveryHalfSecondUntilItFalls()
+    {
+        Play("start", "wall", Mouse(0.25f, 0), "press", "release");
+        GameObject minion = Alone(0, 2, 0);
+        healthModifier health = Tagged("building")[0].GetComponentInChildren<healthModifier>();
+        Type("wait 3.95");
+        Assert.Equal(100, health.healthAmount);
+        Type("wait 0.1");
+        Assert.Equal((90f, 0.9f), (health.healthAmount, health.healthBar.fillAmount));
+        health.takeHealing(10);
+        Assert.Equal((100f, 1f), (health.healthAmount, health.healthBar.fillAmount));
+        Type("wait 0.4");
+        Assert.Equal(100, health.healthAmount);
+        Type("wait 0.1");
+        Assert.Equal(90, health.healthAmount);
+        Type("wait 4.5");
+        Assert.Empty(Tagged("building"));
+        Assert.Equal(1.5f, Speed(minion), 2);
+    }
+
+    [Fact]
+    public void TowerTurnsToTheFirstZombieInRangeAndShootsItDown()
+    {
+        Play("start", "tower", Mouse(0.25f, 0), "press", "release");
+        GameObject minion = Alone(0, -2.5f, 0);
+        watchTowerShoot turret = Tagged("colliderIgnore")[0].GetComponent<watchTowerShoot>();
+        zombieHealth health = minion.GetComponent<zombieHealth>();
+        Type("wait 4.55");
+        Assert.Same(minion, turret.nearestZombie);
+        Assert.Equal(-1, turret.transform.right.x, 3);
+        Assert.Equal((0, 20f), (Program.projectiles.transform.childCount, health.healthAmount));
+        health.takeHealing(5);
+        Type("wait 0.15");
+        Assert.Equal(20, health.healthAmount);
+        Type("wait 0.5");
+        Assert.True(minion == null);
+        Assert.Contains("round=2 zombies=0 tiles=450 resources=11 bullets=0", Program.Status());
+        Object.Instantiate(turret.bullet, Program.projectiles.transform);
+        Assert.Contains("bullets=1", Type("wait 1.9"));
+        Assert.Contains("bullets=0", Type("wait 0.2"));
     }
 }
