@@ -44,8 +44,8 @@ public class tankZombie : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D col)
     {
         // These names rely on Unity's "(Clone)" suffix on instantiated prefabs, so renaming a
-        // prefab changes what is filtered.
-        if (col.gameObject.name == "MinionZombie(Clone)" || col.gameObject.name == "TankZombie(Clone)" || col.gameObject.name == "BossZombie(Clone)")
+        // prefab changes what is filtered. A minion's trigger is its Detector child.
+        if (col.gameObject.name == "MinionZombie(Clone)" || col.gameObject.name == "TankZombie(Clone)" || col.gameObject.name == "BossZombie(Clone)" || col.GetComponent<zombieBuildingDetector>() != null)
         {
             return;
         }

@@ -134,6 +134,17 @@ public class GameTests
     }
 
     [Fact]
+    public void TankWalksOnThroughAMinionsDetector()
+    {
+        Play("start");
+        GameObject tank = Alone(1, 10, 0);
+        GameObject zombieParent = Program.waves.zombieParent;
+        Object.Instantiate(zombieParent.GetComponent<SpawnBehaviour>().zombieSpawn[0], zombieParent.transform).transform.position = tank.transform.position;
+        Type("wait 0.5");
+        Assert.Equal(0.75f, Speed(tank), 2);
+    }
+
+    [Fact]
     public void MinionHitsTheBuildingItTouchesEveryHalfSecondUntilItFalls()
     {
         Play("start", "wall", Mouse(0.25f, 0), "press", "release");
