@@ -38,6 +38,12 @@ public class GameTests
     {
         foreach (GameObject other in Tagged("Zombie"))
             Object.Destroy(other);
+        return Spawn(prefab, x, y);
+    }
+
+    /// <summary>One more zombie, made from prefab 0 (minion) or 1 (tank), at x, y.</summary>
+    static GameObject Spawn(int prefab, float x, float y)
+    {
         GameObject zombieParent = Program.waves.zombieParent;
         GameObject zombie = Object.Instantiate(zombieParent.GetComponent<SpawnBehaviour>().zombieSpawn[prefab], zombieParent.transform);
         zombie.transform.position = new Vector3(x, y, -0.1f);
@@ -138,8 +144,7 @@ public class GameTests
     {
         Play("start");
         GameObject tank = Alone(1, 10, 0);
-        GameObject zombieParent = Program.waves.zombieParent;
-        Object.Instantiate(zombieParent.GetComponent<SpawnBehaviour>().zombieSpawn[0], zombieParent.transform).transform.position = tank.transform.position;
+        Spawn(0, 10, 0);
         Type("wait 0.5");
         Assert.Equal(0.75f, Speed(tank), 2);
     }
