@@ -21,10 +21,10 @@ public class zombieBuildingDetector : MonoBehaviour
             // seconds of game time.
             if(Time.time - lastAtk >= 0.5f)
             {
-                buildingToAttack.GetComponentInChildren<healthModifier>().takeDamage(10.0f);
-                // Checked after the damage is applied, so walking resumes once 10 health or less
+                buildingToAttack.GetComponentInChildren<healthModifier>().takeDamage(atkAmount);
+                // Checked after the damage is applied, so walking resumes once one hit or less
                 // is left, one hit before destruction.
-                if (buildingToAttack.GetComponentInChildren<healthModifier>().healthAmount - 10.0f <= 0.0f)
+                if (buildingToAttack.GetComponentInChildren<healthModifier>().healthAmount - atkAmount <= 0.0f)
                 {
                     zombieParent.GetComponent<minionZombie>().Collided = false;
                 }
